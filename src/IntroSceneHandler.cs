@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using System;
 using Data;
-using PriveLio.Context;
+using PriveLio;
 
 public class IntroSceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 {

@@ -149,7 +149,8 @@ public class SocialPlatformContext : MonoBehaviour
 	
 	public Leaderboard GetBoardByID(string lbid)
 	{
-		// Reads the cache filled by GetLeaderboards, which must have been called first.
+		GetLeaderboards();
+
 		for(int i=0;i<_leaderboards.Count;++i)
 		{
 			if(_leaderboards[i].id == lbid)
@@ -161,6 +162,8 @@ public class SocialPlatformContext : MonoBehaviour
 	
 	public int GetBoardIndexByID(string lbid)
 	{
+		GetLeaderboards();
+
 		for(int i=0;i<_leaderboards.Count;++i)
 		{
 			if(_leaderboards[i].id == lbid)
@@ -175,6 +178,8 @@ public class SocialPlatformContext : MonoBehaviour
 	/// </summary>
 	public Leaderboard GetBoardByIndex(int index)
 	{
+		GetLeaderboards();
+
 		if(index < 0 || index >= _leaderboards.Count)
 			return null;
 

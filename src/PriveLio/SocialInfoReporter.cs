@@ -30,9 +30,7 @@ namespace PriveLio
 
 			if (! Social.localUser.authenticated)
 			{
-				// The score is stored as a float, so scores above 16,777,216 may come back rounded
-				// when resent.
-				PlayerPrefs.SetFloat(prefixKey, (float)score);
+				PlayerPrefs.SetString(prefixKey, score.ToString());
 				PlayerPrefs.Save();
 
 				// The false result arrives on a later frame, so callers always get it
@@ -55,7 +53,7 @@ namespace PriveLio
 				}
 				else if (! success)
 				{
-					PlayerPrefs.SetFloat(prefixKey, (float)score);
+					PlayerPrefs.SetString(prefixKey, score.ToString());
 					PlayerPrefs.Save();
 				}
 
@@ -81,7 +79,7 @@ namespace PriveLio
 
 				if (PlayerPrefs.HasKey(prefixKey))
 				{
-					long score = (long)PlayerPrefs.GetFloat(prefixKey);
+					long score = long.Parse(PlayerPrefs.GetString(prefixKey));
 
 					// This goes through ReportScore, so an entry that fails again stays for the
 					// next sync.

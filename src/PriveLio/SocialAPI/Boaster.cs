@@ -7,6 +7,7 @@ using System.Collections.Generic;
 
 using Facebook;
 using Facebook.MiniJSON;
+using PriveLio.Diagnostics;
 
 namespace PriveLio.SocialAPI
 {
@@ -48,6 +49,7 @@ namespace PriveLio.SocialAPI
 		
 		public static void Twit(string message, Action<bool> callback = null)
 		{
+			TaskManager.StartCoroutine(coTwit(message, callback));
 		}
 
 		static private bool isPermissionExist(string perm)
@@ -281,6 +283,36 @@ namespace PriveLio.SocialAPI
 		static bool twInit = false;
 		static bool twCancel;
 		static bool twDone;
+
+		static IEnumerator coTwit(string message, Action<bool> callback)
+		{
+			if(! twInit)
+			{
+				Twitter.Init(Context.SocialPlatformBase.twitterConsumerKey, Context.SocialPlatformBase.twitterConsumerSecret);
+				Twitter.loginFailedEvent += twitterLoginFailed;
+				Twitter.postFailedEvent += twitterPostFailed;
+				Twitter.postSucceededEvent += twitterPostSucceeded;
+				twInit = true;
+			}
+
+			twCancel = false;
+			twDone = false;
+
+			if(! Twitter.IsLoggedIn())
+			{
+				Twitter.ShowLoginDialog();
+				while(! Twitter.IsLoggedIn() && ! twCancel)
+					yield return 0;
+			}
+
+			if(! twCancel)
+				Twitter.PostStatusUpdate(message);
+
+			while(! twDone && ! twCancel)
+				yield return 0;
+
+			Platform.SafeCallback(callback, twDone);
+		}
 	
 		static void twitterLoginFailed (string err)
 		{

@@ -38,15 +38,15 @@ namespace PriveLio.SocialAPI
             Hashtable iosinfo = new Hashtable();
             iosinfo["os"] = "ios";
             iosinfo["devicetype"] = BMTool.IsTablet() ? "pad" : "phone";
-            iosinfo["intallurl"] = "https://itunes.apple.com/app/id" + Platform.Info.storeKey + "?mt=8";
-            iosinfo["excuteurl"] = "example://example";
+            iosinfo["installurl"] = "https://itunes.apple.com/app/id" + Platform.Info.storeKey + "?mt=8";
+            iosinfo["executeurl"] = "example://example";
             metainfo.Add(iosinfo);
 
             Hashtable andinfo = new Hashtable();
             andinfo["os"] = "android";
             andinfo["devicetype"] = BMTool.IsTablet() ? "pad" : "phone";
-            andinfo["intallurl"] = "market://details?id=" + NativeInterface.GetBundleIdentifier();
-            andinfo["excuteurl"] = "example://example";
+            andinfo["installurl"] = "market://details?id=" + NativeInterface.GetBundleIdentifier();
+            andinfo["executeurl"] = "example://example";
             metainfo.Add(andinfo);
 
             Hashtable ht = new Hashtable();

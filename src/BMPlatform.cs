@@ -1,0 +1,7 @@
+public static class BMPlatform
+{
+	public static string bundleVersion
+	{
+		get { return NativeInterface.GetBundleVersion(); }
+	}
+}

@@ -1,0 +1,5 @@
+public interface IGameScene
+{
+	void OnEnterScene(object lastScene);
+	void OnLeaveScene();
+}
