@@ -38,7 +38,7 @@ public abstract class GameTest
 
 	protected void SignIn()
 	{
-		Social.localUser.Authenticate(Result);
+		Social.localUser.Authenticate(delegate(bool success) { });
 	}
 }
 
