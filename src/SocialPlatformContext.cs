@@ -170,7 +170,7 @@ public class SocialPlatformContext : MonoBehaviour
 				return i;
 		}
 
-		return 0;
+		return -1;
 	}
 	
 	/// <summary>

@@ -101,7 +101,7 @@ public class ReporterTests : GameTest
 		Assert.Null(context.GetBoardByID("none"));
 		context = Program.Layout(SocialPlatformContext.PlatformID.PlayerPrefs);
 		Assert.Equal(1, context.GetBoardIndexByID("total_jewels"));
-		Assert.Equal(0, context.GetBoardIndexByID("none"));
+		Assert.Equal(-1, context.GetBoardIndexByID("none"));
 		context = Program.Layout(SocialPlatformContext.PlatformID.PlayerPrefs);
 		Assert.Equal("best_score", context.GetBoardByIndex(0).id);
 		Assert.Null(context.GetBoardByIndex(2));
