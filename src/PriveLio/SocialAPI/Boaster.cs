@@ -157,9 +157,8 @@ namespace PriveLio.SocialAPI
 		
 		public static Dictionary<string, object> parseResult(string res)
 		{
-			var json = Json.Deserialize(res);
             // The top-level JSON must be an object, since an array would fail this cast.
-            return (Dictionary<string, object>)json;
+            return (Dictionary<string, object>)Json.Deserialize(res);
 		}
 
 		static IEnumerator coFacebookLikePage(string url, Action<bool> callback)
