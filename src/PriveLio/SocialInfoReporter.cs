@@ -51,7 +51,7 @@ namespace PriveLio
 					if (PlayerPrefs.HasKey(prefixKey))
 						PlayerPrefs.DeleteKey(prefixKey);
 				}
-				else if (! success)
+				else
 				{
 					PlayerPrefs.SetString(prefixKey, score.ToString());
 					PlayerPrefs.Save();
@@ -127,7 +127,7 @@ namespace PriveLio
 					if (PlayerPrefs.HasKey(prefixKey))
 						PlayerPrefs.DeleteKey(prefixKey);
 				}
-				else if (! success)
+				else
 				{
 					PlayerPrefs.SetFloat(prefixKey, progress);
 					PlayerPrefs.Save();
